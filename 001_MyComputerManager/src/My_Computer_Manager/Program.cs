@@ -20,7 +20,7 @@ namespace My_Computer_Manager
         {
             // The provider must be attached to every property before any setting is read,
             // including Language below.
-            RegistrySettingsProvider provider = new RegistrySettingsProvider();
+            CustomSettingsProvider provider = new CustomSettingsProvider();
             Settings.Default.Providers.Add(provider);
             foreach (SettingsProperty property in Settings.Default.Properties)
                 property.Provider = provider;

@@ -194,7 +194,7 @@ namespace My_Computer_Manager
                         Arguments = this.textBoxArguments.Text,
                         Icon = this.textBoxIcon.Text,
                         ShortcutPlace = this.comboBoxShortcutLocation.SelectedIndex.Equals(0) ? Shortcut.ShortcutLocation.MyComputer : Shortcut.ShortcutLocation.ControlPanel,
-                        Type = this.FileDialog ? Shortcut.FileSystemObject.File : Shortcut.FileSystemObject.Directory,
+                        Type = this.FileDialog ? Shortcut.FileSystemObject.File : Shortcut.FileSystemObject.Folder,
                         Image = this.pictureBoxIcon.Image,
                     };
 
@@ -207,7 +207,7 @@ namespace My_Computer_Manager
                 this.ShortcutEdit.Arguments = this.textBoxArguments.Text;
                 this.ShortcutEdit.Icon = this.textBoxIcon.Text;
                 this.ShortcutEdit.ShortcutPlace = this.comboBoxShortcutLocation.SelectedIndex.Equals(0) ? Shortcut.ShortcutLocation.MyComputer : Shortcut.ShortcutLocation.ControlPanel;
-                this.ShortcutEdit.Type = this.FileDialog ? Shortcut.FileSystemObject.File : Shortcut.FileSystemObject.Directory;
+                this.ShortcutEdit.Type = this.FileDialog ? Shortcut.FileSystemObject.File : Shortcut.FileSystemObject.Folder;
                 this.ShortcutEdit.Image = this.pictureBoxIcon.Image;
 
                 if (this.ShortcutEdit.Edit())
