@@ -261,22 +261,22 @@ namespace My_Computer_Manager
 
                     // The default value of the CLSID key is the display name. GetShortcut skips
                     // entries where it is missing.
-                    Registry.SetValue(RegistryPath, null, Name);
+                    Registry.SetValue(RegistryPath, "", Name);
 
-                    Registry.SetValue(RegistryPath + "\\DefaultIcon", null, Icon);
+                    Registry.SetValue(RegistryPath + "\\DefaultIcon", "", Icon);
 
                     // The InProcServer32 and ShellFolder values are written together with the
                     // verbs so the shell can host the CLSID as a namespace item.
-                    Registry.SetValue(RegistryPath + "\\InProcServer32", null, "shell32.dll");
+                    Registry.SetValue(RegistryPath + "\\InProcServer32", "", "shell32.dll");
                     Registry.SetValue(RegistryPath + "\\InProcServer32", "ThreadingModel", "Apartment");
 
-                    Registry.SetValue(RegistryPath + "\\Shell\\open\\command", null, Command);
-                    Registry.SetValue(RegistryPath + "\\Shell\\open", null, "Open");
+                    Registry.SetValue(RegistryPath + "\\Shell\\open\\command", "", Command);
+                    Registry.SetValue(RegistryPath + "\\Shell\\open", "", "Open");
 
-                    Registry.SetValue(RegistryPath + "\\Shell\\delete", null, "Delete");
+                    Registry.SetValue(RegistryPath + "\\Shell\\delete", "", "Delete");
                     // The delete verb runs the copied executable with the braced GUID as its only
                     // argument.
-                    Registry.SetValue(RegistryPath + "\\Shell\\delete\\command", null, $"\"{destinationPath}\" {GUID}");
+                    Registry.SetValue(RegistryPath + "\\Shell\\delete\\command", "", $"\"{destinationPath}\" {GUID}");
 
                     Registry.SetValue(RegistryPath + "\\ShellFolder", "Attribute", 0, RegistryValueKind.DWord);
 
@@ -351,9 +351,9 @@ namespace My_Computer_Manager
 
             try
             {
-                Registry.SetValue(RegistryPath + "\\DefaultIcon", null, Icon);
-                Registry.SetValue(RegistryPath, null, Name);
-                Registry.SetValue(RegistryPath + "\\Shell\\open\\command", null, Command);
+                Registry.SetValue(RegistryPath + "\\DefaultIcon", "", Icon);
+                Registry.SetValue(RegistryPath, "", Name);
+                Registry.SetValue(RegistryPath + "\\Shell\\open\\command", "", Command);
 
                 var registryKey =
                     Registry.LocalMachine.OpenSubKey(
