@@ -109,7 +109,6 @@ namespace My_Computer_Manager
             // 
             // buttonAccept
             // 
-            this.buttonAccept.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.buttonAccept.Location = new System.Drawing.Point(144, 392);
             this.buttonAccept.Name = "buttonAccept";
             this.buttonAccept.Size = new System.Drawing.Size(88, 30);

@@ -174,8 +174,7 @@ namespace My_Computer_Manager
 
             if (hasErrors)
             {
-                // buttonAccept has DialogResult.OK, so the click would close the form. Resetting
-                // to None keeps it open so the user can correct the flagged fields.
+                // None keeps the form open so the user can correct the flagged fields.
                 this.DialogResult = DialogResult.None;
                 return;
             }
