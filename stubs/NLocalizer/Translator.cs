@@ -37,14 +37,16 @@ namespace NLocalizer
         }
 
         /// <summary>
-        /// Sets the Text of each control, at any depth under the given one, that a line names as
-        /// "control's Name.child's Name".
+        /// Sets the Text of each component that a line names as "control's Name.field's name": a
+        /// control at any depth, a tool strip item or a column header, each held in a field of the form.
         /// </summary>
         public static void Translate(Control control)
         {
             foreach (var line in Lines().Where(line => line[0] == control.Name))
-                foreach (var child in control.Controls.Find(line[1], true))
-                    child.Text = line[2];
+            {
+                var item = control.GetType().GetField(line[1], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.GetValue(control);
+                item?.GetType().GetProperty("Text")?.SetValue(item, line[2]);
+            }
         }
 
         private static IEnumerable<Type> ExportedTypes(Assembly assembly)

@@ -3,6 +3,7 @@ using System.Configuration;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
+using Microsoft.Win32;
 using My_Computer_Manager.Properties;
 using Xunit;
 
@@ -10,15 +11,23 @@ namespace My_Computer_Manager.Tests
 {
     public class ProgramTests : IDisposable
     {
+        private const string SettingsKey = @"Software\ZalroVia\My Computer Manager";
         private readonly Seed seed = new Seed();
         private readonly string languages = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Languages");
         private readonly string removedTitle = Messages.ShortcutRemovedTitle;
+        // The user's own language setting, which the test overwrites and Dispose puts back.
+        private readonly object language = Registry.GetValue(@"HKEY_CURRENT_USER\" + SettingsKey, "Language", null);
 
         public void Dispose()
         {
             Messages.ShortcutRemovedTitle = this.removedTitle;
             NLocalizer.Translator.Translation.CurrentLanguage = null;
             Directory.Delete(this.languages, true);
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(SettingsKey))
+                if (this.language == null)
+                    key.DeleteValue("Language", false);
+                else
+                    key.SetValue("Language", this.language);
             this.seed.Dispose();
         }
 
@@ -30,6 +39,7 @@ namespace My_Computer_Manager.Tests
             {
                 "Messages.ShortcutRemovedTitle=Raccourci supprimé.",
                 "ShortcutDialog.labelName=Nom du raccourci",
+                "FormMain.toolStripButtonAddFile=Ajouter fichier",
             });
             // The language is stored as the program's own settings provider stores it.
             var language = new SettingsPropertyValue(Settings.Default.Properties["Language"]) { SerializedValue = "Test" };
@@ -50,6 +60,11 @@ namespace My_Computer_Manager.Tests
             {
                 dialog.Show();
                 Assert.Equal("Nom du raccourci", dialog.labelName.Text);
+            }
+            using (var form = new FormMain())
+            {
+                form.Show();
+                Assert.Equal("Ajouter fichier", Ui.Find<ToolStrip>(form, "toolStrip").Items["toolStripButtonAddFile"].Text);
             }
         }
     }

@@ -12,7 +12,7 @@ namespace My_Computer_Manager.Tests
 {
     /// <summary>
     /// Shortcuts written into the registry as the shell keeps them. Dispose removes them, and every
-    /// other shortcut, copy and setting that the test made.
+    /// other shortcut and copy that the test made.
     /// </summary>
     internal sealed class Seed : IDisposable
     {
@@ -57,7 +57,6 @@ namespace My_Computer_Manager.Tests
                 Registry.LocalMachine.DeleteSubKeyTree($"{MyComputer}\\{guid}", false);
                 Registry.LocalMachine.DeleteSubKeyTree($"{ControlPanel}\\{guid}", false);
             }
-            Registry.CurrentUser.DeleteSubKeyTree($"Software\\{Application.CompanyName}", false);
             Directory.Delete(this.Folder, true);
             if (Directory.Exists("ZalroVia"))
                 Directory.Delete("ZalroVia", true);
