@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Microsoft.Win32;
 using Xunit;
 
 namespace My_Computer_Manager.Tests
@@ -43,6 +44,34 @@ namespace My_Computer_Manager.Tests
             Assert.Equal(new[] { Messages.EmptyNameError, "Provide location of file on your hard drive.", Messages.IconMissing }, flags);
             Assert.Equal(DialogResult.OK, result);
             Assert.NotNull(Seed.Clsid(this.dialog.ShortcutEdit.GUID));
+        }
+
+        [Fact]
+        public void BrowseTakesTheNameOfTheChosenFileAndItAsTheIconWhenItsTypeHasNone()
+        {
+            string file = System.IO.Path.Combine(this.seed.Folder, "page.mcmbare");
+            System.IO.File.WriteAllText(file, "");
+            // The type's DefaultIcon key is there, with no value in it.
+            Registry.ClassesRoot.CreateSubKey(".mcmbare").SetValue("", "mcmbare.file");
+            Registry.ClassesRoot.CreateSubKey(@"mcmbare.file\DefaultIcon").Close();
+            this.dialog.Show();
+
+            try
+            {
+                Ui.Answer(() => this.dialog.buttonBrowse.PerformClick(), files =>
+                {
+                    Ui.Find<ComboBox>(files, box => box.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
+                    Ui.Find<Button>(files, button => button.Text == "Open").PerformClick();
+                });
+            }
+            finally
+            {
+                Registry.ClassesRoot.DeleteSubKeyTree(".mcmbare");
+                Registry.ClassesRoot.DeleteSubKeyTree("mcmbare.file");
+            }
+
+            Assert.Equal("page", this.Box("textBoxName").Text);
+            Assert.Equal(file, this.Box("textBoxIcon").Text);
         }
 
         [Theory]

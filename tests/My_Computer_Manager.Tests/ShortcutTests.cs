@@ -85,26 +85,32 @@ namespace My_Computer_Manager.Tests
 
         [Theory]
         [InlineData(Shortcut.FileSystemObject.File, "{folder}/page.mcmtest", "types.dll,2")]
+        // A type whose DefaultIcon key has no value, and a type that is not registered.
+        [InlineData(Shortcut.FileSystemObject.File, "{folder}/page.mcmbare", "{folder}/page.mcmbare")]
+        [InlineData(Shortcut.FileSystemObject.File, "{folder}/page.mcmnone", "{folder}/page.mcmnone")]
         [InlineData(Shortcut.FileSystemObject.Folder, "{folder}", "%SystemRoot%\\System32\\shell32.dll,4")]
         public void CreateGivesAShortcutWithoutAnIconTheIconOfItsType(Shortcut.FileSystemObject type, string location, string icon)
         {
             Registry.ClassesRoot.CreateSubKey(".mcmtest").SetValue("", "mcmtest.file");
             Registry.ClassesRoot.CreateSubKey(@"mcmtest.file\DefaultIcon").SetValue("", "types.dll,2");
+            Registry.ClassesRoot.CreateSubKey(".mcmbare").SetValue("", "mcmbare.file");
+            Registry.ClassesRoot.CreateSubKey(@"mcmbare.file\DefaultIcon").Close();
             Shortcut.GetShortcuts();
             var shortcut = new Shortcut { Name = "Created", Location = this.Fill(location), Arguments = "", Type = type };
 
             try
             {
                 shortcut.Create();
+                Assert.Null(Registry.ClassesRoot.OpenSubKey(".mcmnone"));
             }
             finally
             {
-                Registry.ClassesRoot.DeleteSubKeyTree(".mcmtest");
-                Registry.ClassesRoot.DeleteSubKeyTree("mcmtest.file");
+                foreach (string key in new[] { ".mcmtest", "mcmtest.file", ".mcmbare", "mcmbare.file", ".mcmnone" })
+                    Registry.ClassesRoot.DeleteSubKeyTree(key, false);
             }
 
             using (RegistryKey clsid = Seed.Clsid(shortcut.GUID))
-                Assert.Equal(icon, clsid.OpenSubKey("DefaultIcon").GetValue(null));
+                Assert.Equal(this.Fill(icon), clsid.OpenSubKey("DefaultIcon").GetValue(null));
         }
 
         [Fact]

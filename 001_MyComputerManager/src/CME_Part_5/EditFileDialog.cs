@@ -124,6 +124,8 @@ namespace CME_Part_5
             // The fields are saved as typed, not trimmed, although the checks above use trimmed
             // copies.
             Helpermethods.edit_item(_guidName, textBoxName.Text, textBoxPath.Text, textBoxArguments.Text, textBoxIcon.Text, _location, "file");
+            // Only a click that got this far closes the dialog with OK.
+            DialogResult = DialogResult.OK;
         }
 
         private void buttonBrowseIcon_Click(object sender, EventArgs e)
@@ -224,7 +226,6 @@ namespace CME_Part_5
             // 
             // buttonAddFile
             // 
-            this.buttonAddFile.DialogResult = DialogResult.OK;
             this.buttonAddFile.Image = ((System.Drawing.Image)(resources.GetObject("buttonAddFile.Image")));
             this.buttonAddFile.Location = new System.Drawing.Point(251, 150);
             this.buttonAddFile.Name = "buttonAddFile";

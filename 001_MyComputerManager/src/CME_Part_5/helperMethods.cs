@@ -90,8 +90,7 @@ namespace CME_Part_5
                 }
                 while(registryIO.registry_exist_check("CLSID\\"+guid_name));
 
-                // The duplicate check covers only one view. When addToMC is true the Control Panel
-                // list is not checked, even if addToCP is also true.
+                // The duplicate check covers each chosen view.
                 if (addToMC)
                 {
                     // get_subkeys returns null when the NameSpace key does not exist, and the
@@ -111,17 +110,16 @@ namespace CME_Part_5
                         
                     }
                 }
-                else if (addToCP)
+                if (addToCP)
                 {
                     string[] namespaceArray = registryIOLM.get_subkeys(namespace_location_2);
                     foreach (string subkey in namespaceArray)
                     {
                         if (subkey.StartsWith("{"))
                         {
-                            // A NameSpace subkey with no matching CLSID key makes OpenSubKey
-                            // return null, so this line throws. The My Computer branch above
-                            // checks for null first.
-                            object t = Registry.ClassesRoot.OpenSubKey("CLSID\\" + subkey).GetValue(null);
+                            // A NameSpace subkey with no matching CLSID key is skipped, as in the
+                            // My Computer branch above.
+                            object t = Registry.ClassesRoot.OpenSubKey("CLSID\\" + subkey)?.GetValue(null);
                             if (t != null && name == t.ToString())
                             {
                                 MessageBox.Show("File or Folder shortcut with same name already exist in Control Panel.", "File shortcut already exist", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -151,13 +149,12 @@ namespace CME_Part_5
                         {
                             string fileExt = Path.GetExtension(path);
                             string directDefaultIcon = "";
-                            if (fileExt != ".exe")
+                            if (!string.Equals(fileExt, ".exe", StringComparison.OrdinalIgnoreCase))
                             {
                                 string fileExtName = generate_fileExtName(fileExt);
                                 RegistryKey defaultIconKey = Registry.ClassesRoot.OpenSubKey(fileExtName + "\\DefaultIcon");
-                                // The key may exist with no default value, in which case GetValue
-                                // returns null and ToString throws.
-                                if (defaultIconKey != null)
+                                // A key with no default value gives no icon, as a missing key does.
+                                if (defaultIconKey?.GetValue(null) != null)
                                     directDefaultIcon = defaultIconKey.GetValue(null).ToString();
                             }
 
@@ -314,10 +311,9 @@ namespace CME_Part_5
                             {
                                 if (path.Contains("explorer /root,"))
                                 {
-                                    // "explorer /root,C:\Dir" splits to "C:\Dir". A quoted file
-                                    // command is left quoted, so File.Exists fails for it.
-                                    string[] s = path.Split(',');
-                                    path = s[1];
+                                    // "explorer /root,C:\Dir" gives "C:\Dir", commas and all. A
+                                    // quoted file command is left quoted, so File.Exists fails for it.
+                                    path = path.Substring(path.IndexOf(',') + 1);
                                 }
 
                                 if (File.Exists(path))
@@ -442,11 +438,11 @@ namespace CME_Part_5
                         {
                             string fileExt = Path.GetExtension(path);
                             string directDefaultIcon = "";
-                            if (fileExt != ".exe")
+                            if (!string.Equals(fileExt, ".exe", StringComparison.OrdinalIgnoreCase))
                             {
                                 string fileExtName = generate_fileExtName(fileExt);
                                 RegistryKey defaultIconKey = Registry.ClassesRoot.OpenSubKey(fileExtName + "\\DefaultIcon");
-                                if (defaultIconKey != null)
+                                if (defaultIconKey?.GetValue(null) != null)
                                     directDefaultIcon = defaultIconKey.GetValue(null).ToString();
                             }
 
@@ -548,27 +544,25 @@ namespace CME_Part_5
                         }
                         if (old_path != "")
                         {
-                            // Arguments are whatever follows the closing quote and a space:
+                            // Arguments are whatever follows the path's closing quote and a space:
                             // "\"C:\a.exe\" -x" gives "-x". At least two characters must follow
                             // the quote, so a single-character argument is dropped.
-                            int index1 = old_path.LastIndexOf('"');
+                            int index1 = old_path.IndexOf('"', 1);
                             string arguments = "";
                             if (index1 != -1 && old_path.Length > (index1 + 3))
                             {
                                 arguments = old_path.Substring(index1 + 2);
                             }
-                            // A comma means an "explorer /root," command, and the folder path
-                            // follows the comma. A path that itself contains a comma is cut at the
-                            // first one.
-                            string[] old_path_array = old_path.Split(',');
-                            if (old_path_array.Length > 1)
+                            // An "explorer /root," command has the folder path after its comma,
+                            // commas and all.
+                            if (old_path.StartsWith("explorer /root,"))
                             {
-                                old_path = old_path_array[1];
+                                old_path = old_path.Substring(old_path.IndexOf(',') + 1);
                             }
-                            else
+                            else if (index1 > 0)
                             {
-                                // Strips the surrounding quotes. A command with no quote gives
-                                // index1 of -1, and Substring then throws.
+                                // Strips the surrounding quotes. A bare path, with no quote, is
+                                // kept as it is.
                                 old_path = old_path.Substring(1, index1 - 1);
                             }
                             // Anything with arguments is treated as a file, even if the target is

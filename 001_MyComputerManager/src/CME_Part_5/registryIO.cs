@@ -15,8 +15,7 @@ namespace CME_Part_5
 
             try
             {
-                // Failure returns null instead of throwing, so callers of registry_value_writer
-                // get a NullReferenceException at SetValue.
+                // Failure returns null instead of throwing.
                 return Registry.ClassesRoot.CreateSubKey(registryPath);
             }
 
@@ -40,8 +39,8 @@ namespace CME_Part_5
         public static void registry_value_writer(string registryPath, string value, string valueToSet = null)
         {
 
-            RegistryKey registryKey = registry_key_writer(registryPath);
-            registryKey.SetValue(valueToSet, value);
+            using (RegistryKey registryKey = Registry.ClassesRoot.CreateSubKey(registryPath))
+                registryKey.SetValue(valueToSet, value);
         }
         /// <summary>
         /// Reads value of specific name from its specified registry
@@ -57,6 +56,7 @@ namespace CME_Part_5
                 {
                     RegistryKey registryKey = Registry.ClassesRoot.OpenSubKey(registryPath);
                     object registryValue = registryKey.GetValue(valueToRead);
+                    registryKey.Close();
                     return registryValue;
 
                 }
@@ -82,7 +82,8 @@ namespace CME_Part_5
             {
                 try
                 {
-                    values = Registry.ClassesRoot.OpenSubKey(registryPath).GetValueNames();
+                    using (RegistryKey registryKey = Registry.ClassesRoot.OpenSubKey(registryPath))
+                        values = registryKey.GetValueNames();
                     return values;
 
                 }
@@ -125,10 +126,11 @@ namespace CME_Part_5
         /// <param name="registryPath">The path you want to check existense of</param>
         public static bool registry_exist_check(string registryPath)
         {
-            // The opened key is never disposed. It is used only to test whether the key exists.
+            // The opened key is used only to test whether the key exists, so it is closed at once.
             RegistryKey t = Registry.ClassesRoot.OpenSubKey(registryPath);
             if (t != null)
             {
+                t.Close();
                 return true;
             }
             else

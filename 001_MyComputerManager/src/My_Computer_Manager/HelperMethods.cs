@@ -29,7 +29,7 @@ namespace My_Computer_Manager
         {
             // Each double quote flips this flag, and a space splits only while it is false, so
             // spaces inside a quoted span stay in the argument.
-            var inQuotes = true;
+            var inQuotes = false;
             return commandLine
                 .Split(c =>
                 {
@@ -76,13 +76,12 @@ namespace My_Computer_Manager
             string progID = fileExt;
             if (fileExt.StartsWith("."))
             {
-                // CreateSubKey creates the extension key when it is absent, so this needs write
-                // access to HKEY_CLASSES_ROOT.
-                RegistryKey registryKey = Registry.ClassesRoot.CreateSubKey(fileExt);
-                if (registryKey != null && registryKey.GetValue(null) != null)
-                {
-                    progID = registryKey.GetValue(null).ToString();
-                }
+                // Opened only for reading, so an absent extension key stays absent.
+                using (RegistryKey registryKey = Registry.ClassesRoot.OpenSubKey(fileExt))
+                    if (registryKey != null && registryKey.GetValue(null) != null)
+                    {
+                        progID = registryKey.GetValue(null).ToString();
+                    }
             }
             else
             {
@@ -166,7 +165,9 @@ namespace My_Computer_Manager
                         }
                         catch(ArgumentException)
                         {
-                            StringBuilder strb = new StringBuilder(icon);
+                            // The call writes the icon's source path back, which can be up to
+                            // MAX_PATH (260) characters long.
+                            StringBuilder strb = new StringBuilder(icon, 260);
                             IntPtr intptr = ExtractAssociatedIcon(IntPtr.Zero, strb, out var _);
                             System.Drawing.Icon extractedIcon = GetIconObject(intptr);
                             if (extractedIcon != null)
@@ -273,6 +274,7 @@ namespace My_Computer_Manager
                     {
                         Export(destination, registryPath);
                     }
+                    File.Delete(tempPath);
                 }
             }
         }
@@ -288,6 +290,7 @@ namespace My_Computer_Manager
                 process.Start();
                 // Waits so the file is complete before callers read or append to it.
                 process.WaitForExit();
+                process.Dispose();
             }
             catch (Exception)
             {

@@ -221,12 +221,12 @@ namespace My_Computer_Manager
                         if (Type.Equals(FileSystemObject.File))
                         {
                             var extension = Path.GetExtension(Location);
-                            if (extension != ".exe")
+                            if (!string.Equals(extension, ".exe", StringComparison.OrdinalIgnoreCase))
                             {
                                 var progID = HelperMethods.GetProgID(extension);
                                 using (var registryKey = Registry.ClassesRoot.OpenSubKey($"{progID}\\DefaultIcon"))
                                 {
-                                    if (registryKey != null)
+                                    if (registryKey?.GetValue(null) != null)
                                         Icon = registryKey.GetValue(null).ToString();
                                 }
                             }
@@ -284,10 +284,10 @@ namespace My_Computer_Manager
                     // this is written after the whole CLSID key.
                     if (ShortcutPlace.Equals(ShortcutLocation.MyComputer))
                         Registry.LocalMachine.CreateSubKey(
-                            "SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Explorer\\MyComputer\\NameSpace\\" + GUID);
+                            "SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Explorer\\MyComputer\\NameSpace\\" + GUID).Close();
                     else
                         Registry.LocalMachine.CreateSubKey(
-                            "SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Explorer\\ControlPanel\\NameSpace\\" + GUID);
+                            "SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Explorer\\ControlPanel\\NameSpace\\" + GUID).Close();
 
                     Shortcuts.Add(this);
                     return;
@@ -309,12 +309,12 @@ namespace My_Computer_Manager
                 {
                     var extension = Path.GetExtension(Location);
 
-                    if (extension != ".exe")
+                    if (!string.Equals(extension, ".exe", StringComparison.OrdinalIgnoreCase))
                     {
                         var progID = HelperMethods.GetProgID(extension);
                         using (var registryKey = Registry.ClassesRoot.OpenSubKey($"{progID}\\DefaultIcon"))
                         {
-                            if (registryKey != null)
+                            if (registryKey?.GetValue(null) != null)
                                 Icon = registryKey.GetValue(null).ToString();
                         }
                     }
@@ -358,27 +358,27 @@ namespace My_Computer_Manager
                 var registryKey =
                     Registry.LocalMachine.OpenSubKey(
                         $"SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Explorer\\MyComputer\\NameSpace\\{GUID}");
+                // The key is closed before its tree is deleted, then recreated under the other
+                // location. This keeps only one NameSpace entry per GUID.
+                registryKey?.Close();
                 if (registryKey != null && ShortcutPlace.Equals(ShortcutLocation.ControlPanel))
                 {
-                    // The key is closed before its tree is deleted, then recreated under the other
-                    // location. This keeps only one NameSpace entry per GUID.
-                    registryKey.Close();
                     Registry.LocalMachine.DeleteSubKeyTree(
                         $"SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Explorer\\MyComputer\\NameSpace\\{GUID}");
                     Registry.LocalMachine.CreateSubKey(
-                        $"SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Explorer\\ControlPanel\\NameSpace\\{GUID}");
+                        $"SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Explorer\\ControlPanel\\NameSpace\\{GUID}").Close();
                 }
 
                 var registryKey2 =
                     Registry.LocalMachine.OpenSubKey(
                         $"SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Explorer\\ControlPanel\\NameSpace\\{GUID}");
+                registryKey2?.Close();
                 if (registryKey2 != null && ShortcutPlace.Equals(ShortcutLocation.MyComputer))
                 {
-                    registryKey2.Close();
                     Registry.LocalMachine.DeleteSubKeyTree(
                         $"SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Explorer\\ControlPanel\\NameSpace\\{GUID}");
                     Registry.LocalMachine.CreateSubKey(
-                        $"SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Explorer\\MyComputer\\NameSpace\\{GUID}");
+                        $"SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Explorer\\MyComputer\\NameSpace\\{GUID}").Close();
                 }
 
                 return true;

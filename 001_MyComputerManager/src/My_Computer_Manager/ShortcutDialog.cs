@@ -78,18 +78,18 @@ namespace My_Computer_Manager
                     // extension.
                     this.textBoxName.Text = Path.GetFileNameWithoutExtension(openFileDialog.FileName);
                     string fileExtension = Path.GetExtension(openFileDialog.FileName);
-                    // An exact ".exe" extension skips the registry lookup, so the file itself is
-                    // used as the icon source.
-                    if (fileExtension != ".exe")
+                    // An ".exe" extension, whatever its letter case, skips the registry lookup, so
+                    // the file itself is used as the icon source.
+                    if (!string.Equals(fileExtension, ".exe", StringComparison.OrdinalIgnoreCase))
                     {
                         string progId = HelperMethods.GetProgID(fileExtension); ;
                         // The type's DefaultIcon default value gives its icon location. When the
-                        // key is missing, the icon text is left as it was.
-                        Microsoft.Win32.RegistryKey regKeyIcon = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey(string.Format("{0}\\DefaultIcon", progId));
-                        if (regKeyIcon != null)
-                        {
-                            this.textBoxIcon.Text = regKeyIcon.GetValue(null).ToString();
-                        }
+                        // key or its default value is missing, the icon text is left as it was.
+                        using (Microsoft.Win32.RegistryKey regKeyIcon = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey(string.Format("{0}\\DefaultIcon", progId)))
+                            if (regKeyIcon?.GetValue(null) != null)
+                            {
+                                this.textBoxIcon.Text = regKeyIcon.GetValue(null).ToString();
+                            }
                     }
 
                     // Icon text already present is kept. The chosen file becomes the icon source
@@ -169,6 +169,7 @@ namespace My_Computer_Manager
                 this.pictureBoxIcon.Image = HelperMethods.GetImage(this.textBoxIcon.Text);
                 // The text may have been typed by hand, so the icon is loaded again and a path
                 // that yields no image counts as missing.
+                hasErrors = hasErrors || this.pictureBoxIcon.Image == null;
                 this.errorProvider.SetError(this.textBoxIcon, this.pictureBoxIcon.Image == null ? Messages.IconMissing : ""); //Presence of image check because wrong text may left the image hanging in the air.
             }
 
@@ -209,9 +210,10 @@ namespace My_Computer_Manager
                 this.ShortcutEdit.Type = this.FileDialog ? Shortcut.FileSystemObject.File : Shortcut.FileSystemObject.Folder;
                 this.ShortcutEdit.Image = this.pictureBoxIcon.Image;
 
-                if (this.ShortcutEdit.Edit())
+                if (!this.ShortcutEdit.Edit())
                 {
                     this.DialogResult = DialogResult.Cancel; //An error occurred somewhere during editing.
+                    return;
                 }
             }
 
