@@ -42,13 +42,12 @@ namespace CME_Part_5
             string fileExtName = fileExt;
             if (fileExt.StartsWith("."))
             {
-                // CreateSubKey opens the key if it exists, and creates an empty one under HKCR if
-                // it does not.
-                RegistryKey t = Registry.ClassesRoot.CreateSubKey(fileExt);
-                if (t.GetValue(null) != null)
-                {
-                    fileExtName = t.GetValue(null).ToString();
-                }
+                // Opened only for reading, so an absent extension key stays absent.
+                using (RegistryKey t = Registry.ClassesRoot.OpenSubKey(fileExt))
+                    if (t != null && t.GetValue(null) != null)
+                    {
+                        fileExtName = t.GetValue(null).ToString();
+                    }
             }
             else
             {
@@ -312,8 +311,12 @@ namespace CME_Part_5
                                 if (path.Contains("explorer /root,"))
                                 {
                                     // "explorer /root,C:\Dir" gives "C:\Dir", commas and all. A
-                                    // quoted file command is left quoted, so File.Exists fails for it.
+                                    // quoted file command gives the path between its quotes.
                                     path = path.Substring(path.IndexOf(',') + 1);
+                                }
+                                else if (path.StartsWith("\"") && path.IndexOf('"', 1) > 0)
+                                {
+                                    path = path.Substring(1, path.IndexOf('"', 1) - 1);
                                 }
 
                                 if (File.Exists(path))
@@ -358,8 +361,12 @@ namespace CME_Part_5
                         }
                         li.ImageKey = name;
                         listview_items.Items.Add(li);
-
+                        t.Close();
+                        shell?.Close();
+                        icon_info?.Close();
                     }
+                    names0?.Close();
+                    names1?.Close();
 
 
 
@@ -545,11 +552,11 @@ namespace CME_Part_5
                         if (old_path != "")
                         {
                             // Arguments are whatever follows the path's closing quote and a space:
-                            // "\"C:\a.exe\" -x" gives "-x". At least two characters must follow
-                            // the quote, so a single-character argument is dropped.
+                            // "\"C:\a.exe\" -x" gives "-x". At least one character must follow
+                            // the space.
                             int index1 = old_path.IndexOf('"', 1);
                             string arguments = "";
-                            if (index1 != -1 && old_path.Length > (index1 + 3))
+                            if (index1 != -1 && old_path.Length > (index1 + 2))
                             {
                                 arguments = old_path.Substring(index1 + 2);
                             }

@@ -109,8 +109,11 @@ namespace CME_Part_5
             if (registry_exist_check(registryPath))
             {
                 // A missing key gives null rather than an empty array.
-                string[] subkeys = Registry.ClassesRoot.OpenSubKey(registryPath).GetSubKeyNames();
-                return subkeys;
+                using (RegistryKey registryKey = Registry.ClassesRoot.OpenSubKey(registryPath))
+                {
+                    string[] subkeys = registryKey.GetSubKeyNames();
+                    return subkeys;
+                }
             }
             else
             {
@@ -168,7 +171,8 @@ namespace CME_Part_5
             {
                 try
                 {
-                    subkeyCount = Registry.ClassesRoot.OpenSubKey(registryPath).SubKeyCount;
+                    using (RegistryKey registryKey = Registry.ClassesRoot.OpenSubKey(registryPath))
+                        subkeyCount = registryKey.SubKeyCount;
                     return subkeyCount;
                 }
                 catch

@@ -6,7 +6,8 @@ using System.Security;
 namespace CME_Part_5
 {
     /// <summary>
-    /// Registry helpers rooted at HKEY_LOCAL_MACHINE. Keys they open are not closed here.
+    /// Registry helpers rooted at HKEY_LOCAL_MACHINE. Keys they open are closed here, except the one
+    /// that registry_key_writer hands back.
     /// </summary>
     class registryIOLM
     {
@@ -43,9 +44,10 @@ namespace CME_Part_5
         public static void registry_value_writer(string registryPath ,string value, string valueToSet = null)
         {
 
-            // Throws NullReferenceException when the key could not be created or opened.
-            RegistryKey registryKey = registry_key_writer(registryPath);
-            registryKey.SetValue(valueToSet, value);
+            // Throws the registry's own exception, such as access denied, when the key could not be
+            // created or opened.
+            using (RegistryKey registryKey = Registry.LocalMachine.CreateSubKey(registryPath))
+                registryKey.SetValue(valueToSet, value);
         }
         /// <summary>
         /// Reads value of specific name from specified registry
@@ -62,6 +64,7 @@ namespace CME_Part_5
                 {
                     RegistryKey registryKey = Registry.LocalMachine.OpenSubKey(registryPath);
                     object registryValue = registryKey.GetValue(valueToRead);
+                    registryKey.Close();
                     return registryValue;
 
                 }
@@ -88,7 +91,8 @@ namespace CME_Part_5
             {
                 try
                 {
-                    values = Registry.LocalMachine.OpenSubKey(registryPath).GetValueNames();
+                    using (RegistryKey registryKey = Registry.LocalMachine.OpenSubKey(registryPath))
+                        values = registryKey.GetValueNames();
                     return values;
 
                 }
@@ -115,8 +119,11 @@ namespace CME_Part_5
             {
                 // Returns null, not an empty array, when the key is missing, so callers must check
                 // for null.
-                string[] subkeys = Registry.LocalMachine.OpenSubKey(registryPath).GetSubKeyNames();
-                return subkeys;
+                using (RegistryKey registryKey = Registry.LocalMachine.OpenSubKey(registryPath))
+                {
+                    string[] subkeys = registryKey.GetSubKeyNames();
+                    return subkeys;
+                }
             }
             else
             {
@@ -135,6 +142,7 @@ namespace CME_Part_5
             RegistryKey t = Registry.LocalMachine.OpenSubKey(registryPath);
             if (t != null)
             {
+                t.Close();
                 return true;
             }
             else
@@ -171,7 +179,8 @@ namespace CME_Part_5
             {
                 try
                 {
-                    subkeyCount = Registry.LocalMachine.OpenSubKey(registryPath).SubKeyCount;
+                    using (RegistryKey registryKey = Registry.LocalMachine.OpenSubKey(registryPath))
+                        subkeyCount = registryKey.SubKeyCount;
                     return subkeyCount;
                 }
                 catch

@@ -106,6 +106,8 @@ namespace My_Computer_Manager
         static System.Drawing.Icon ExtractIcon(string file, int number, bool largeIcon)
         {
             ExtractIconEx(file, number, out var large, out var small, 1);
+            // Only the handle asked for is wrapped below; the other one is released here.
+            DestroyIcon(largeIcon ? small : large);
             
             // Any failure wrapping the handle yields null, so GetImage can fall back to other
             // extraction.

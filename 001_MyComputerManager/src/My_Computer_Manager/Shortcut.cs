@@ -457,12 +457,14 @@ namespace My_Computer_Manager
                 }
 
                 // Only the first NameSpace location found is deleted.
-                if (Registry.LocalMachine.OpenSubKey($"SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Explorer\\MyComputer\\NameSpace\\{guid}") != null)
+                if (Registry.LocalMachine.OpenSubKey($"SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Explorer\\MyComputer\\NameSpace\\{guid}") is RegistryKey myComputerKey)
                 {
+                    myComputerKey.Close();
                     Registry.LocalMachine.DeleteSubKeyTree($"SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Explorer\\MyComputer\\NameSpace\\{guid}");
                 }
-                else if (Registry.LocalMachine.OpenSubKey($"SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Explorer\\ControlPanel\\NameSpace\\{guid}") != null)
+                else if (Registry.LocalMachine.OpenSubKey($"SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Explorer\\ControlPanel\\NameSpace\\{guid}") is RegistryKey controlPanelKey)
                 {
+                    controlPanelKey.Close();
                     Registry.LocalMachine.DeleteSubKeyTree(
                         $"SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Explorer\\ControlPanel\\NameSpace\\{guid}");
                 }
