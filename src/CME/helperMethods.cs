@@ -5,7 +5,7 @@ using System.IO;
 using System.Windows.Forms;
 using System.Drawing;
 
-namespace CME_Part_5
+namespace CME
 {
     /// <summary>
     /// Static helpers that create, list, edit and delete shell entries whose CLSID names share the

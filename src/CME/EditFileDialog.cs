@@ -1,9 +1,9 @@
 using System;
 using System.IO;
 using System.Windows.Forms;
-using CME_Part_5.Properties;
+using CME.Properties;
 
-namespace CME_Part_5
+namespace CME
 {
     /// <summary>
     /// Modal editor for one existing file shortcut entry. Values passed to the constructor fill the

@@ -3,7 +3,7 @@ using System.Linq;
 using Microsoft.Win32;
 using System.Security;
 
-namespace CME_Part_5
+namespace CME
 {
     /// <summary>
     /// Registry helpers rooted at HKEY_LOCAL_MACHINE. Keys they open are closed here, except the one

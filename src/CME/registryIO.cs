@@ -2,7 +2,7 @@ using System;
 using Microsoft.Win32;
 using System.Linq;
 
-namespace CME_Part_5
+namespace CME
 {
     /// <summary>
     /// Same helpers as registryIOLM, but rooted at HKEY_CLASSES_ROOT.
