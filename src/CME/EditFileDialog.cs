@@ -55,9 +55,7 @@ namespace CME
             textBoxIcon.Text = _icon;
             // Only major version 5 turns on XP mode. Later versions keep the default browse filter
             // and accept any file type.
-            OperatingSystem os = Environment.OSVersion;
-            int osVersion = os.Version.Major;
-            switch (osVersion)
+            switch (Environment.OSVersion.Version.Major)
             {
                 case 5: //xp
                     {
@@ -75,7 +73,7 @@ namespace CME
                 textBoxPath.Text = openFileDialogBrowse.FileName;
                 // Choosing a file replaces any name the user typed with one derived from the new
                 // path.
-                textBoxName.Text = Helpermethods.name_extractor(openFileDialogBrowse.FileName, "file");
+                textBoxName.Text = helpermethods.name_extractor(openFileDialogBrowse.FileName, "file");
             }
         }
 
@@ -123,7 +121,7 @@ namespace CME
             
             // The fields are saved as typed, not trimmed, although the checks above use trimmed
             // copies.
-            Helpermethods.edit_item(_guidName, textBoxName.Text, textBoxPath.Text, textBoxArguments.Text, textBoxIcon.Text, _location, "file");
+            helpermethods.edit_item(_guidName, textBoxName.Text, textBoxPath.Text, textBoxArguments.Text, textBoxIcon.Text, _location, "file");
             // Only a click that got this far closes the dialog with OK.
             DialogResult = DialogResult.OK;
         }

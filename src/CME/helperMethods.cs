@@ -14,8 +14,8 @@ namespace CME
     /// </summary>
     class helpermethods
     {
-        private const string namespace_location = "SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Explorer\\MyComputer\\NameSpace";
-        private const string namespace_location_2 = "SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Explorer\\ControlPanel\\NameSpace";
+        private const string mc_namespace_location = "SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Explorer\\MyComputer\\NameSpace";
+        private const string cp_namespace_location = "SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Explorer\\ControlPanel\\NameSpace";
         private const string default_icon = "%SystemRoot%\\System32\\shell32.dll,4";
 
         /// <summary>
@@ -43,10 +43,10 @@ namespace CME
             if (fileExt.StartsWith("."))
             {
                 // Opened only for reading, so an absent extension key stays absent.
-                using (RegistryKey t = Registry.ClassesRoot.OpenSubKey(fileExt))
-                    if (t != null && t.GetValue(null) != null)
+                using (RegistryKey extensionKey = Registry.ClassesRoot.OpenSubKey(fileExt))
+                    if (extensionKey != null && extensionKey.GetValue(null) != null)
                     {
-                        fileExtName = t.GetValue(null).ToString();
+                        fileExtName = extensionKey.GetValue(null).ToString();
                     }
             }
             else
@@ -78,12 +78,12 @@ namespace CME
                 // "{FD4DF9E0-E3DE-11CE-BFCF-ABCD1DE12345}". The loop retries until no CLSID key by
                 // that name exists yet.
                 int rand;
-                Random random11;
+                Random random;
                 string guid_name;
                 do
                 {
-                    random11 = new Random();
-                    rand = random11.Next(10000,99999);
+                    random = new Random();
+                    rand = random.Next(10000,99999);
                     guid_name = "{FD4DF9E0-E3DE-11CE-BFCF-ABCD1DE"+rand+"}";
 
                 }
@@ -94,13 +94,13 @@ namespace CME
                 {
                     // get_subkeys returns null when the NameSpace key does not exist, and the
                     // foreach would then throw.
-                    string[] namespaceArray = registryIOLM.get_subkeys(namespace_location);
+                    string[] namespaceArray = registryIOLM.get_subkeys(mc_namespace_location);
                     foreach (string subkey in namespaceArray)
                     {
                         if (subkey.StartsWith("{"))
                         {
-                            RegistryKey t = Registry.ClassesRoot.OpenSubKey("CLSID\\" + subkey);
-                            if (t != null && t.GetValue(null) != null && name == t.GetValue(null).ToString())
+                            RegistryKey clsidKey = Registry.ClassesRoot.OpenSubKey("CLSID\\" + subkey);
+                            if (clsidKey != null && clsidKey.GetValue(null) != null && name == clsidKey.GetValue(null).ToString())
                             {
                                 MessageBox.Show("File or Folder shortcut with same name already exist in My Computer.", "File shortcut already exist", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                                 return;
@@ -111,15 +111,15 @@ namespace CME
                 }
                 if (addToCP)
                 {
-                    string[] namespaceArray = registryIOLM.get_subkeys(namespace_location_2);
+                    string[] namespaceArray = registryIOLM.get_subkeys(cp_namespace_location);
                     foreach (string subkey in namespaceArray)
                     {
                         if (subkey.StartsWith("{"))
                         {
                             // A NameSpace subkey with no matching CLSID key is skipped, as in the
                             // My Computer branch above.
-                            object t = Registry.ClassesRoot.OpenSubKey("CLSID\\" + subkey)?.GetValue(null);
-                            if (t != null && name == t.ToString())
+                            object displayName = Registry.ClassesRoot.OpenSubKey("CLSID\\" + subkey)?.GetValue(null);
+                            if (displayName != null && name == displayName.ToString())
                             {
                                 MessageBox.Show("File or Folder shortcut with same name already exist in Control Panel.", "File shortcut already exist", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                                 return;
@@ -136,7 +136,6 @@ namespace CME
                 string commonFolderPath = Environment.GetFolderPath(Environment.SpecialFolder.CommonProgramFiles);
                 
                     string path_delete_vbs = commonFolderPath + "\\ZalroVia\\My Computer Manager\\MyComputerManagerDelete.vbs";
-                    OperatingSystem os = Environment.OSVersion;
 
 
                     // Icon choice: a non-blank icon from the caller wins. For a file it falls back
@@ -181,7 +180,7 @@ namespace CME
                         // /root,". On 6, only the presence of arguments decides, so a file with no
                         // arguments also becomes "explorer /root,<path>". On any other major
                         // version the bare path is stored.
-                        switch (os.Version.Major)
+                        switch (Environment.OSVersion.Version.Major)
                     {
                         case 5:
                             if (type == "file")
@@ -220,19 +219,19 @@ namespace CME
                     // The subkey name here is the fixed GUID ending in 12345. It is not this
                     // entry's own GUID.
                     registryIO.registry_key_writer("CLSID\\" + guid_name + "\\ShellEx\\PropertySheetHandlers\\{FD4DF9E0-E3DE-11CE-BFCF-ABCD1DE12345}");
-                    RegistryKey x = Registry.ClassesRoot.CreateSubKey("CLSID\\" + guid_name + "\\ShellFolder");
+                    RegistryKey shellFolderKey = Registry.ClassesRoot.CreateSubKey("CLSID\\" + guid_name + "\\ShellFolder");
                     // Shell folder attributes are set to a zero DWORD-sized binary value.
-                    x.SetValue("Attribute", new byte[] { 0, 0, 0, 0 });
-                    x.Close();
+                    shellFolderKey.SetValue("Attribute", new byte[] { 0, 0, 0, 0 });
+                    shellFolderKey.Close();
                     if (addToMC)
                     {
                         // Linking under NameSpace is what makes the entry appear in the view.
                         // listview_mc_generator only shows CLSIDs that have such a link.
-                        registryIOLM.registry_key_writer(namespace_location + "\\" + guid_name);
+                        registryIOLM.registry_key_writer(mc_namespace_location + "\\" + guid_name);
                     }
                     if (addToCP)
                     {
-                        registryIOLM.registry_key_writer(namespace_location_2 + "\\" + guid_name);
+                        registryIOLM.registry_key_writer(cp_namespace_location + "\\" + guid_name);
                     }
                     
                 
@@ -259,25 +258,25 @@ namespace CME
 
                 if (subkey.Contains("{FD4DF9E0-E3DE-11CE-BFCF-ABCD1DE"))
                 {
-                    RegistryKey names0 = Registry.LocalMachine.OpenSubKey(namespace_location + "\\" + subkey);
-                    RegistryKey names1 = Registry.LocalMachine.OpenSubKey(namespace_location_2 + "\\" + subkey);
-                    if (names0 != null || names1 != null)
+                    RegistryKey myComputerLink = Registry.LocalMachine.OpenSubKey(mc_namespace_location + "\\" + subkey);
+                    RegistryKey controlPanelLink = Registry.LocalMachine.OpenSubKey(cp_namespace_location + "\\" + subkey);
+                    if (myComputerLink != null || controlPanelLink != null)
                     {
-                        RegistryKey t = Registry.ClassesRoot.OpenSubKey("CLSID\\" + subkey, false);
+                        RegistryKey clsidKey = Registry.ClassesRoot.OpenSubKey("CLSID\\" + subkey, false);
 
-                        RegistryKey shell = t.OpenSubKey("Shell\\Open\\Command", false);
+                        RegistryKey shell = clsidKey.OpenSubKey("Shell\\Open\\Command", false);
                         string path = "";
                         // The path is read only when the CLSID also has a display name.
-                        if (shell != null && t.GetValue(null) != null)
+                        if (shell != null && clsidKey.GetValue(null) != null)
                         {
                             path = shell.GetValue(null).ToString();
                         }
 
                         string name = "";
                         string icon = "";
-                        if (t.GetValue(null) != null)
+                        if (clsidKey.GetValue(null) != null)
                         {
-                            name = t.GetValue(null).ToString();
+                            name = clsidKey.GetValue(null).ToString();
 
                         }
                         RegistryKey icon_info = Registry.ClassesRoot.OpenSubKey("CLSID\\" + subkey + "\\DefaultIcon", false);
@@ -302,8 +301,7 @@ namespace CME
                         {
                             if (File.Exists(icon))
                             {
-                                Icon ds = System.Drawing.Icon.ExtractAssociatedIcon(icon);
-                                iconimagelist.Images.Add(name, ds);
+                                iconimagelist.Images.Add(name, System.Drawing.Icon.ExtractAssociatedIcon(icon));
 
                             }
                             else
@@ -321,8 +319,7 @@ namespace CME
 
                                 if (File.Exists(path))
                                 {
-                                    Icon ds = System.Drawing.Icon.ExtractAssociatedIcon(path);
-                                    iconimagelist.Images.Add(name, ds);
+                                    iconimagelist.Images.Add(name, System.Drawing.Icon.ExtractAssociatedIcon(path));
 
                                 }
                                 else
@@ -337,8 +334,7 @@ namespace CME
                         }
                         else
                         {
-                            Image ds = Properties.Resources.folder;
-                            iconimagelist.Images.Add(name, ds);
+                            iconimagelist.Images.Add(name, Properties.Resources.folder);
                         }
                         iconimagelist.ColorDepth = ColorDepth.Depth32Bit;
                         listview_items.LargeImageList = iconimagelist;
@@ -351,7 +347,7 @@ namespace CME
 
                         ListViewItem li = new ListViewItem(name);
                         // An entry linked in both views is labelled "My Computer".
-                        if (names0 != null)
+                        if (myComputerLink != null)
                         {
                             li.SubItems.Add("My Computer");
                         }
@@ -361,12 +357,12 @@ namespace CME
                         }
                         li.ImageKey = name;
                         listview_items.Items.Add(li);
-                        t.Close();
+                        clsidKey.Close();
                         shell?.Close();
                         icon_info?.Close();
                     }
-                    names0?.Close();
-                    names1?.Close();
+                    myComputerLink?.Close();
+                    controlPanelLink?.Close();
 
 
 
@@ -394,16 +390,16 @@ namespace CME
 
                 if (subkey.Contains("{FD4DF9E0-E3DE-11CE-BFCF-ABCD1DE"))
                 {
-                    RegistryKey t2= Registry.ClassesRoot.OpenSubKey("CLSID\\"+subkey);
+                    RegistryKey clsidKey = Registry.ClassesRoot.OpenSubKey("CLSID\\"+subkey);
                     
-                    if (t2.GetValue(null) != null && name == t2.GetValue(null).ToString())
+                    if (clsidKey.GetValue(null) != null && name == clsidKey.GetValue(null).ToString())
                     {
-                        if(location== "My Computer" && registryIOLM.registry_key_delete(namespace_location + "\\" + subkey))
+                        if(location== "My Computer" && registryIOLM.registry_key_delete(mc_namespace_location + "\\" + subkey))
                         {
                             Registry.ClassesRoot.DeleteSubKeyTree("CLSID\\" + subkey);
                             return;
                         }
-                        else if (location == "Control Panel" && registryIOLM.registry_key_delete(namespace_location_2 + "\\" + subkey))
+                        else if (location == "Control Panel" && registryIOLM.registry_key_delete(cp_namespace_location + "\\" + subkey))
                         {
                             Registry.ClassesRoot.DeleteSubKeyTree("CLSID\\" + subkey);
                             return;
@@ -433,8 +429,8 @@ namespace CME
 
                 // The key is opened read-only only to check the name. The writes go through
                 // registryIO, which opens a writable key.
-                RegistryKey t = Registry.ClassesRoot.OpenSubKey("CLSID\\" + guid_name, false);
-                if (t.GetValue(null) != null)
+                RegistryKey clsidKey = Registry.ClassesRoot.OpenSubKey("CLSID\\" + guid_name, false);
+                if (clsidKey.GetValue(null) != null)
                 {
                    
                     registryIO.registry_value_writer("CLSID\\" + guid_name, name);
@@ -472,8 +468,7 @@ namespace CME
                         registryIO.registry_value_writer("CLSID\\" + guid_name + "\\DefaultIcon", icon);
 
                     }
-                    OperatingSystem os = Environment.OSVersion;
-                    switch (os.Version.Major)
+                    switch (Environment.OSVersion.Version.Major)
                     {
                         case 5:
                             if (type == "file")
@@ -536,15 +531,15 @@ namespace CME
 
                 if (subkey.Contains("{FD4DF9E0-E3DE-11CE-BFCF-ABCD1DE"))
                 {
-                    RegistryKey t2 = Registry.ClassesRoot.OpenSubKey("CLSID\\" + subkey);
-                    if (t2.GetValue(null) != null && old_name == t2.GetValue(null).ToString())
+                    RegistryKey clsidKey = Registry.ClassesRoot.OpenSubKey("CLSID\\" + subkey);
+                    if (clsidKey.GetValue(null) != null && old_name == clsidKey.GetValue(null).ToString())
                     {
-                        RegistryKey t3 = t2.OpenSubKey("DefaultIcon");
+                        RegistryKey iconKey = clsidKey.OpenSubKey("DefaultIcon");
                         string icon = "";
-                        if (t3 != null && t3.GetValue(null) != null)
-                            icon = t3.GetValue(null).ToString();
+                        if (iconKey != null && iconKey.GetValue(null) != null)
+                            icon = iconKey.GetValue(null).ToString();
                         string old_path = "";
-                        RegistryKey shellCommand = t2.OpenSubKey("Shell\\Open\\Command");
+                        RegistryKey shellCommand = clsidKey.OpenSubKey("Shell\\Open\\Command");
                         if (shellCommand != null && shellCommand.GetValue(null) != null)
                         {
                             old_path = shellCommand.GetValue(null).ToString();
@@ -554,11 +549,11 @@ namespace CME
                             // Arguments are whatever follows the path's closing quote and a space:
                             // "\"C:\a.exe\" -x" gives "-x". At least one character must follow
                             // the space.
-                            int index1 = old_path.IndexOf('"', 1);
+                            int closingQuote = old_path.IndexOf('"', 1);
                             string arguments = "";
-                            if (index1 != -1 && old_path.Length > (index1 + 2))
+                            if (closingQuote != -1 && old_path.Length > (closingQuote + 2))
                             {
-                                arguments = old_path.Substring(index1 + 2);
+                                arguments = old_path.Substring(closingQuote + 2);
                             }
                             // An "explorer /root," command has the folder path after its comma,
                             // commas and all.
@@ -566,11 +561,11 @@ namespace CME
                             {
                                 old_path = old_path.Substring(old_path.IndexOf(',') + 1);
                             }
-                            else if (index1 > 0)
+                            else if (closingQuote > 0)
                             {
                                 // Strips the surrounding quotes. A bare path, with no quote, is
                                 // kept as it is.
-                                old_path = old_path.Substring(1, index1 - 1);
+                                old_path = old_path.Substring(1, closingQuote - 1);
                             }
                             // Anything with arguments is treated as a file, even if the target is
                             // missing.
@@ -578,11 +573,10 @@ namespace CME
                             {
                                 //method for showing form and call update method
 
-                                EditFileDialog addform = new EditFileDialog(subkey, old_name, old_path, arguments, icon, old_location);
+                                EditFileDialog editDialog = new EditFileDialog(subkey, old_name, old_path, arguments, icon, old_location);
 
 
-                                DialogResult dialogResult1 = addform.ShowDialog();
-                                if (dialogResult1 == DialogResult.OK)
+                                if (editDialog.ShowDialog() == DialogResult.OK)
                                 {
 
                                     listview_mc_generator(listViewItems);
@@ -591,9 +585,8 @@ namespace CME
                             }
                             else if (Directory.Exists(old_path))
                             {
-                                EditFolderDialog addform = new EditFolderDialog(subkey, old_name, old_path, icon, old_location);
-                                DialogResult dialogResult2 = addform.ShowDialog();
-                                if (dialogResult2 == DialogResult.OK)
+                                EditFolderDialog editDialog = new EditFolderDialog(subkey, old_name, old_path, icon, old_location);
+                                if (editDialog.ShowDialog() == DialogResult.OK)
                                 {
 
                                     listview_mc_generator(listViewItems);

@@ -111,8 +111,7 @@ namespace CME
                 // A missing key gives null rather than an empty array.
                 using (RegistryKey registryKey = Registry.ClassesRoot.OpenSubKey(registryPath))
                 {
-                    string[] subkeys = registryKey.GetSubKeyNames();
-                    return subkeys;
+                    return registryKey.GetSubKeyNames();
                 }
             }
             else
@@ -130,10 +129,10 @@ namespace CME
         public static bool registry_exist_check(string registryPath)
         {
             // The opened key is used only to test whether the key exists, so it is closed at once.
-            RegistryKey t = Registry.ClassesRoot.OpenSubKey(registryPath);
-            if (t != null)
+            RegistryKey registryKey = Registry.ClassesRoot.OpenSubKey(registryPath);
+            if (registryKey != null)
             {
-                t.Close();
+                registryKey.Close();
                 return true;
             }
             else

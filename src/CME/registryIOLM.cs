@@ -121,8 +121,7 @@ namespace CME
                 // for null.
                 using (RegistryKey registryKey = Registry.LocalMachine.OpenSubKey(registryPath))
                 {
-                    string[] subkeys = registryKey.GetSubKeyNames();
-                    return subkeys;
+                    return registryKey.GetSubKeyNames();
                 }
             }
             else
@@ -139,10 +138,10 @@ namespace CME
         /// <param name="registryPath">The path you want to check existense of</param>
         public static bool registry_exist_check(string registryPath)
         {
-            RegistryKey t = Registry.LocalMachine.OpenSubKey(registryPath);
-            if (t != null)
+            RegistryKey registryKey = Registry.LocalMachine.OpenSubKey(registryPath);
+            if (registryKey != null)
             {
-                t.Close();
+                registryKey.Close();
                 return true;
             }
             else
