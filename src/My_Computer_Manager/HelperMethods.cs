@@ -33,13 +33,13 @@ namespace My_Computer_Manager
             return commandLine
                 .Split(c =>
                 {
-                    if (c == Convert.ToChar(34))
+                    if (c == '"')
                     {
                         inQuotes = !inQuotes;
                     }
-                    return !inQuotes && c == Convert.ToChar(32);
+                    return !inQuotes && c == ' ';
                 })
-                .Select(arg => arg.Trim().TrimMatchingQuotes(Convert.ToChar(34)))
+                .Select(arg => arg.Trim().TrimMatchingQuotes('"'))
                 .Where(arg => !string.IsNullOrEmpty(arg)).ToArray();
         }
         
@@ -143,7 +143,7 @@ namespace My_Computer_Manager
                         {
                             Int32.TryParse(iconInfo[1], out var index);
                             System.Drawing.Icon img = ExtractIcon(Environment.ExpandEnvironmentVariables(iconInfo[0]).
-                                                TrimMatchingQuotes(Convert.ToChar(34)), index, true);
+                                                TrimMatchingQuotes('"'), index, true);
                             if (img != null)
                             {
                                 return img.ToBitmap();
@@ -203,7 +203,7 @@ namespace My_Computer_Manager
                 // The text after the comma must be an integer, or int.Parse throws.
                 index = int.Parse(iconInfo[1]);
             }
-            StringBuilder strb_file = new StringBuilder(Environment.ExpandEnvironmentVariables(icon.TrimMatchingQuotes(Convert.ToChar(34))), 500);
+            StringBuilder strb_file = new StringBuilder(Environment.ExpandEnvironmentVariables(icon.TrimMatchingQuotes('"')), 500);
             PickIconDlg(IntPtr.Zero, strb_file, strb_file.Capacity, ref index);
             // Always "file,index", e.g. "C:\Windows\system32\shell32.dll,3".
             return string.Format("{0},{1}", strb_file, index);

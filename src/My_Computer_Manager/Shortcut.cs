@@ -355,13 +355,13 @@ namespace My_Computer_Manager
                 Registry.SetValue(RegistryPath, "", Name);
                 Registry.SetValue(RegistryPath + "\\Shell\\open\\command", "", Command);
 
-                var registryKey =
+                var myComputerKey =
                     Registry.LocalMachine.OpenSubKey(
                         $"SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Explorer\\MyComputer\\NameSpace\\{GUID}");
                 // The key is closed before its tree is deleted, then recreated under the other
                 // location. This keeps only one NameSpace entry per GUID.
-                registryKey?.Close();
-                if (registryKey != null && ShortcutPlace.Equals(ShortcutLocation.ControlPanel))
+                myComputerKey?.Close();
+                if (myComputerKey != null && ShortcutPlace.Equals(ShortcutLocation.ControlPanel))
                 {
                     Registry.LocalMachine.DeleteSubKeyTree(
                         $"SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Explorer\\MyComputer\\NameSpace\\{GUID}");
@@ -369,11 +369,11 @@ namespace My_Computer_Manager
                         $"SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Explorer\\ControlPanel\\NameSpace\\{GUID}").Close();
                 }
 
-                var registryKey2 =
+                var controlPanelKey =
                     Registry.LocalMachine.OpenSubKey(
                         $"SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Explorer\\ControlPanel\\NameSpace\\{GUID}");
-                registryKey2?.Close();
-                if (registryKey2 != null && ShortcutPlace.Equals(ShortcutLocation.MyComputer))
+                controlPanelKey?.Close();
+                if (controlPanelKey != null && ShortcutPlace.Equals(ShortcutLocation.MyComputer))
                 {
                     Registry.LocalMachine.DeleteSubKeyTree(
                         $"SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Explorer\\ControlPanel\\NameSpace\\{GUID}");
@@ -426,16 +426,16 @@ namespace My_Computer_Manager
         /// </summary>
         public void Export()
         {
-            RegistryKey registry = ShortcutPlace.Equals(ShortcutLocation.MyComputer)
+            RegistryKey namespaceKey = ShortcutPlace.Equals(ShortcutLocation.MyComputer)
                 ? Registry.LocalMachine.OpenSubKey(
                     "SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Explorer\\MyComputer\\NameSpace\\" + GUID)
                 : Registry.LocalMachine.OpenSubKey(
                     "SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Explorer\\ControlPanel\\NameSpace\\" + GUID);
 
-            if (registry != null)
+            if (namespaceKey != null)
             {
-                HelperMethods.ExportRegistryAll(new List<string> { RegistryPath, registry.ToString() });
-                registry.Close();
+                HelperMethods.ExportRegistryAll(new List<string> { RegistryPath, namespaceKey.ToString() });
+                namespaceKey.Close();
             }
         }
 
@@ -448,11 +448,11 @@ namespace My_Computer_Manager
             try
             {
 
-                RegistryKey registry = Registry.ClassesRoot.OpenSubKey("CLSID\\" + guid);
+                RegistryKey clsidKey = Registry.ClassesRoot.OpenSubKey("CLSID\\" + guid);
 
-                if (registry != null)
+                if (clsidKey != null)
                 {
-                    registry.Close();
+                    clsidKey.Close();
                     Registry.ClassesRoot.DeleteSubKeyTree("CLSID\\" + guid);
                 }
 

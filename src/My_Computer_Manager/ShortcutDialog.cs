@@ -82,7 +82,7 @@ namespace My_Computer_Manager
                     // the file itself is used as the icon source.
                     if (!string.Equals(fileExtension, ".exe", StringComparison.OrdinalIgnoreCase))
                     {
-                        string progId = HelperMethods.GetProgID(fileExtension); ;
+                        string progId = HelperMethods.GetProgID(fileExtension);
                         // The type's DefaultIcon default value gives its icon location. When the
                         // key or its default value is missing, the icon text is left as it was.
                         using (Microsoft.Win32.RegistryKey regKeyIcon = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey(string.Format("{0}\\DefaultIcon", progId)))
