@@ -168,7 +168,7 @@ namespace CME
                         }
                         else
                         {
-                            registryIO.registry_value_writer("CLSID\\" + guid_name + "\\DefaultIcon", "%SystemRoot%\\System32\\shell32.dll,4");
+                            registryIO.registry_value_writer("CLSID\\" + guid_name + "\\DefaultIcon", default_icon);
                         }
                     }
                     else
@@ -460,7 +460,7 @@ namespace CME
                         }
                         else
                         {
-                            registryIO.registry_value_writer("CLSID\\" + guid_name + "\\DefaultIcon", "%SystemRoot%\\System32\\shell32.dll,4");
+                            registryIO.registry_value_writer("CLSID\\" + guid_name + "\\DefaultIcon", default_icon);
                         }
                     }
                     else
